@@ -20,6 +20,11 @@ namespace Clients
         
         }
 
+        // The data service client builds each entity it reads through this constructor.
+        public ProfileDataModel()
+        {
+        }
+
         private string _accountID;
         private string _clientName;
         private string _address;
