@@ -17,7 +17,7 @@ namespace WebRole1
         /// so no tracked entities carry over between postbacks.
         /// </summary>
         private LittleBlackBookEntities lbbContext = null;
-        private Uri svrUrl = new Uri("http://dataservice.example/DataService.svc/");
+        private Uri svrUrl = new Uri(System.Configuration.ConfigurationManager.AppSettings["DataServiceUrl"]);
         #endregion
 
         #region [ Event Handlers ]

@@ -16,7 +16,7 @@ namespace WebRole1
         /// Rebuilt in Page_Load on every request, so nothing is tracked between postbacks.
         /// </summary>
         private LittleBlackBookEntities lbbContext = null;
-        private Uri svrUrl = new Uri("http://dataservice.example/DataService.svc/");
+        private Uri svrUrl = new Uri(System.Configuration.ConfigurationManager.AppSettings["DataServiceUrl"]);
         #endregion
 
         #region [ Event Handlers ]

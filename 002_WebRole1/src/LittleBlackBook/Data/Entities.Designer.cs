@@ -156,4 +156,74 @@ namespace WebRole1.LittleBlackBook.Data {
         partial void Onphonenumber(string value);
         partial void OnphonenumberChanged();
     }
+    /// <summary>
+    /// There are no comments for bets in the schema.
+    /// </summary>
+    [global::System.Data.Services.Common.DataServiceKeyAttribute("id")]
+    public partial class bets {
+        /// <summary>
+        /// There are no comments for Property id in the schema.
+        /// </summary>
+        public int id {
+            get {
+                return this._id;
+            }
+            set {
+                this.OnidChanging(value);
+                this._id = value;
+                this.OnidChanged();
+            }
+        }
+        private int _id;
+        partial void OnidChanging(int value);
+        partial void OnidChanged();
+        /// <summary>
+        /// There are no comments for Property person_id in the schema.
+        /// </summary>
+        public int person_id {
+            get {
+                return this._person_id;
+            }
+            set {
+                this.Onperson_idChanging(value);
+                this._person_id = value;
+                this.Onperson_idChanged();
+            }
+        }
+        private int _person_id;
+        partial void Onperson_idChanging(int value);
+        partial void Onperson_idChanged();
+        /// <summary>
+        /// There are no comments for Property event in the schema.
+        /// </summary>
+        public string @event {
+            get {
+                return this._event;
+            }
+            set {
+                this.OneventChanging(value);
+                this._event = value;
+                this.OneventChanged();
+            }
+        }
+        private string _event;
+        partial void OneventChanging(string value);
+        partial void OneventChanged();
+        /// <summary>
+        /// There are no comments for Property value in the schema.
+        /// </summary>
+        public double value {
+            get {
+                return this._value;
+            }
+            set {
+                this.OnvalueChanging(value);
+                this._value = value;
+                this.OnvalueChanged();
+            }
+        }
+        private double _value;
+        partial void OnvalueChanging(double value);
+        partial void OnvalueChanged();
+    }
 }
