@@ -53,9 +53,12 @@ namespace Tests
             Body = body;
         }
 
+        /// <summary>Sends a browser's User-Agent, so the pages come as a browser gets them.</summary>
         private static WebClient Client()
         {
-            return new WebClient { BaseAddress = "http://127.0.0.1:8080/", Encoding = Encoding.UTF8 };
+            var client = new WebClient { BaseAddress = "http://127.0.0.1:8080/", Encoding = Encoding.UTF8 };
+            client.Headers[HttpRequestHeader.UserAgent] = "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36";
+            return client;
         }
 
         public static WebForm Open(string page)
@@ -223,6 +226,8 @@ namespace Tests
         {
             string person;
             var page = OpenWithNewPerson(out person);
+            // A check in the browser would stop the post, and so the server's message.
+            Assert.DoesNotContain("Page_Validators", page.Body);
             var refused = new[]
             {
                 page.Post("_person", person, "_event", "", "_value", "5", "save", "Save"),

@@ -16,9 +16,9 @@ namespace AjaxControlToolkit
             get { return (BaseValidator)NamingContainer.FindControl(TargetControlID); }
         }
 
-        protected override void OnPreRender(System.EventArgs e)
+        protected override void OnLoad(System.EventArgs e)
         {
-            base.OnPreRender(e);
+            base.OnLoad(e);
             // The message is shown by the server, so the page has to post back for the check.
             Target.EnableClientScript = false;
         }
