@@ -40,6 +40,12 @@ namespace StandInServer
             return string.Join(",", KeyNames.Select(k => k + "=" + Literal(row[k])));
         }
 
+        /// <summary>The entry's address relative to the service root: people(3).</summary>
+        public string Href(Dictionary<string, Property> row)
+        {
+            return Name + "(" + KeyOf(row) + ")";
+        }
+
         private static string Literal(Property p)
         {
             if (p.Type == "Edm.String") return "'" + p.Value.Replace("'", "''") + "'";
@@ -127,6 +133,8 @@ namespace StandInServer
             if (!sets.TryGetValue(setName, out set)) return HttpStatusCode.NotFound;
             var root = request.Url.GetLeftPart(UriPartial.Authority) + "/" + segments[0] + "/";
             var row = set.Rows.FirstOrDefault(r => set.KeyOf(r) == key);
+            // Adding or removing an entry of the account's Tables set adds or removes that table.
+            var tables = sets == services[TableAccount] && set.Name == TablesSet;
             response.AddHeader("DataServiceVersion", "1.0;");
 
             switch (request.HttpMethod)
@@ -150,12 +158,12 @@ namespace StandInServer
                     if (set.Rows.Any(r => set.KeyOf(r) == set.KeyOf(row))) return HttpStatusCode.Conflict;
                     Stamp(set, row);
                     set.Rows.Add(row);
-                    if (sets == services[TableAccount] && set.Name == TablesSet)
+                    if (tables)
                     {
                         var table = row["TableName"].Value;
                         sets[table] = new EntitySet { Name = table, KeyNames = new[] { "PartitionKey", "RowKey" }, Timestamped = true };
                     }
-                    response.AddHeader("Location", root + set.Name + "(" + set.KeyOf(row) + ")");
+                    response.AddHeader("Location", root + set.Href(row));
                     body = Entry(root, set, row, Namespaces(root));
                     return HttpStatusCode.Created;
                 case "MERGE":
@@ -170,7 +178,7 @@ namespace StandInServer
                 case "DELETE":
                     if (row == null) return HttpStatusCode.NotFound;
                     set.Rows.Remove(row);
-                    if (sets == services[TableAccount] && set.Name == TablesSet) sets.Remove(row["TableName"].Value);
+                    if (tables) sets.Remove(row["TableName"].Value);
                     return HttpStatusCode.NoContent;
             }
             return HttpStatusCode.MethodNotAllowed;
@@ -221,7 +229,7 @@ namespace StandInServer
 
         private static XElement Entry(string root, EntitySet set, Dictionary<string, Property> row, params object[] extra)
         {
-            var href = set.Name + "(" + set.KeyOf(row) + ")";
+            var href = set.Href(row);
             return new XElement(Atom + "entry", extra,
                 new XElement(Atom + "id", root + href),
                 new XElement(Atom + "title", new XAttribute("type", "text")),
