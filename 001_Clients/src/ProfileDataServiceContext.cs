@@ -13,6 +13,8 @@ namespace Clients
         public ProfileDataServiceContext(string baseAddress, StorageCredentials credentials)
             : base(baseAddress, credentials)
         {
+            // A lookup by both keys of a row that is not there gives null instead of an error.
+            this.IgnoreResourceNotFoundException = true;
         }
 
         //Used to handle requirements from IAzureSettings

@@ -36,8 +36,6 @@ namespace Microsoft.WindowsAzure.StorageClient
         public TableServiceContext(string baseAddress, StorageCredentials credentials)
             : base(new Uri(baseAddress.TrimEnd('/') + "/"))
         {
-            // A lookup by both keys of a row that is not there gives no row instead of an error.
-            IgnoreResourceNotFoundException = true;
         }
     }
 
