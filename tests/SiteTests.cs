@@ -120,7 +120,7 @@ namespace Tests
         internal static WebForm AddPerson(out string lname)
         {
             lname = "L" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            return WebForm.Open("People.aspx").Post("fname", "Ann", "lname", lname, "phonenumber", "555", "save", "Save");
+            return WebForm.Open("People.aspx").Post("fname", "Ann", "lname", lname, "phonenumber", "555 & 1", "save", "Save");
         }
 
         [Fact]
@@ -139,7 +139,7 @@ namespace Tests
             var page = AddPerson(out lname);
             page = page.Raise("PeopleList", "Select$" + page.Row("PeopleList", lname));
             Assert.Equal(lname, page.Value("lname"));
-            Assert.Equal("555", page.Value("phonenumber"));
+            Assert.Equal("555 & 1", page.Value("phonenumber"));
 
             page = page.Post("id", page.Value("id"), "fname", "Anne", "lname", lname, "phonenumber", "777", "save", "Save");
 
@@ -158,6 +158,21 @@ namespace Tests
             page = page.Raise("PeopleList", "Delete$" + page.Row("PeopleList", lname));
             Assert.Equal(-1, page.Row("PeopleList", lname));
             Assert.Equal(-1, WebForm.Open("People.aspx").Row("PeopleList", lname));
+        }
+
+        [Fact]
+        public void APersonDeletedMeanwhileIsNotSelectedAndSavingItShowsTheErrorAndKeepsTheForm()
+        {
+            string lname;
+            var page = AddPerson(out lname);
+            var row = "$" + page.Row("PeopleList", lname);
+            var selected = page.Raise("PeopleList", "Select" + row);
+            page.Raise("PeopleList", "Delete" + row);
+
+            Assert.Null(page.Raise("PeopleList", "Select" + row).Value("lname"));
+            var refused = selected.Post("id", selected.Value("id"), "fname", "Anne", "lname", lname, "phonenumber", "777", "save", "Save");
+            Assert.Contains("The person could not be saved", refused.Body);
+            Assert.Equal("777", refused.Value("phonenumber"));
         }
     }
 
@@ -199,17 +214,19 @@ namespace Tests
         [Fact]
         public void SelectFillsTheFormAndSaveChangesThatBet()
         {
-            string person, bet;
-            var page = Choose(AddBet(OpenWithNewPerson(out person), person, out bet), person);
-            page = page.Raise("BetList", "Select$" + page.Row("BetList", bet), "_person", person);
+            string person;
+            var bet = "E" + Guid.NewGuid().ToString("N").Substring(0, 8) + " & 1";
+            var shown = bet.Replace("&", "&amp;");
+            var page = Choose(OpenWithNewPerson(out person).Post("_person", person, "_event", bet, "_value", "5", "save", "Save"), person);
+            page = page.Raise("BetList", "Select$" + page.Row("BetList", shown), "_person", person);
             Assert.Equal(bet, page.Value("_event"));
             Assert.Equal("5", page.Value("_value"));
 
             page = page.Post("_id", page.Value("_id"), "_person", person, "_event", bet + "x", "_value", "7.5", "save", "Save");
 
             page = Choose(page, person);
-            Assert.Equal(-1, page.Row("BetList", bet));
-            Assert.Contains("<td>7.5</td>", Regex.Split(page.Body, "<tr>")[page.Row("BetList", bet + "x") + 2]);
+            Assert.Equal(-1, page.Row("BetList", shown));
+            Assert.Contains("<td>7.5</td>", Regex.Split(page.Body, "<tr>")[page.Row("BetList", shown + "x") + 2]);
         }
 
         [Fact]
@@ -219,6 +236,21 @@ namespace Tests
             var page = Choose(AddBet(OpenWithNewPerson(out person), person, out bet), person);
             page = page.Raise("BetList", "Delete$" + page.Row("BetList", bet), "_person", person);
             Assert.Equal(-1, page.Row("BetList", bet));
+        }
+
+        [Fact]
+        public void ABetDeletedMeanwhileIsNotSelectedAndSavingItShowsTheErrorAndKeepsTheForm()
+        {
+            string person, bet;
+            var page = Choose(AddBet(OpenWithNewPerson(out person), person, out bet), person);
+            var row = "$" + page.Row("BetList", bet);
+            var selected = page.Raise("BetList", "Select" + row, "_person", person);
+            page.Raise("BetList", "Delete" + row, "_person", person);
+
+            Assert.Null(page.Raise("BetList", "Select" + row, "_person", person).Value("_event"));
+            var refused = selected.Post("_id", selected.Value("_id"), "_person", person, "_event", bet + "x", "_value", "7", "save", "Save");
+            Assert.Contains("The bet could not be saved", refused.Body);
+            Assert.Equal(bet + "x", refused.Value("_event"));
         }
 
         [Fact]

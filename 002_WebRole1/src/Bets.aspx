@@ -21,6 +21,7 @@
         <ajaxToolkit:ValidatorCalloutExtender ID="ReqValPop_Value" runat="server" TargetControlID="ReqVal_Value" />
     </p>
     <asp:Button ID="save" runat="server" Text="Save" OnClick="Save_Click" />
+    <asp:Label ID="_error" runat="server" EnableViewState="false" />
     <asp:GridView ID="BetList" runat="server" AutoGenerateColumns="false"
         OnRowDeleting="BetList_RowDeleting" OnSelectedIndexChanging="BetList_SelectedIndexChanging">
         <Columns>

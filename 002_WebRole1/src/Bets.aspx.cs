@@ -56,7 +56,10 @@ namespace WebRole1
                 BetList.DataSource = lbbContext.bets.Where(b => b.person_id == personId);
                 BetList.DataBind();
             }
-            catch (Exception ex) {}
+            catch (Exception ex)
+            {
+                _error.Text = HttpUtility.HtmlEncode("The bets could not be listed: " + ex.Message);
+            }
         }
 
         
@@ -112,19 +115,24 @@ namespace WebRole1
                 this.lbbContext.DeleteObject(bet);
                 this.lbbContext.SaveChanges();
             }
-            catch (Exception ex) {}
+            catch (Exception ex)
+            {
+                _error.Text = HttpUtility.HtmlEncode("The bet could not be deleted: " + ex.Message);
+            }
         }
 
         /// <summary>
-        /// GetBet can return null, and then reading bet.id throws.
+        /// GetBet gives null for a bet that is gone, and then the form is left as it is.
         /// </summary>
         private void FillBetForEdit(int betId)
         {
             var bet = this.GetBet(betId);
+            if (bet == null) return;
 
             _id.Value = bet.id.ToString();
             _person.SelectedValue = bet.person_id.ToString();
-            _event.Text = bet.@event;
+            // The event text is stored HTML-encoded; the edit box takes it as typed.
+            _event.Text = HttpUtility.HtmlDecode(bet.@event);
             _value.Text = bet.value.ToString();
 
         }
@@ -158,13 +166,14 @@ namespace WebRole1
                 // Text that does not parse as a number is saved as 0.
                 double.TryParse(_value.Text, out betvalue);
 
-                this.SaveBet(betId, personId, betvalue);
+                var saved = this.SaveBet(betId, personId, betvalue);
                 BetList.DataBind();
-                ClearForm();
+                // A refused save keeps what was typed, beside the error.
+                if (saved) ClearForm();
             }
         }
 
-        private void SaveBet(int betId, int personId, double value)
+        private bool SaveBet(int betId, int personId, double value)
         {
             // A bet looked up by id is tracked by this context, so UpdateObject can send it back.
             var bet = this.GetBet(betId) ?? new bets();
@@ -178,13 +187,18 @@ namespace WebRole1
             try
             {
                 // Only 0 means add. A nonzero id with no matching bet gives a new, untracked
-                // object, and UpdateObject throws, which the catch then swallows.
+                // object, and UpdateObject throws, which the catch then shows.
                 if (betId == 0) this.lbbContext.AddTobets(bet);
                 else this.lbbContext.UpdateObject(bet);
 
                 this.lbbContext.SaveChanges();
+                return true;
             }
-            catch (Exception ex) {}
+            catch (Exception ex)
+            {
+                _error.Text = HttpUtility.HtmlEncode("The bet could not be saved: " + ex.Message);
+                return false;
+            }
         }
 
         private void ClearForm()

@@ -18,4 +18,5 @@
     <p>Last name <asp:TextBox ID="lname" runat="server" /></p>
     <p>Phone <asp:TextBox ID="phonenumber" runat="server" /></p>
     <asp:Button ID="save" runat="server" Text="Save" OnClick="Save_Click" />
+    <asp:Label ID="error" runat="server" EnableViewState="false" />
 </asp:Content>

@@ -93,12 +93,14 @@ namespace WebRole1
         private void FillPersonForEdit(int personId)
         {
             var person = this.GetPerson(personId);
+            if (person == null) return;
 
             // The edit id goes into a hidden field, so Save_Click can tell an update from an add.
             id.Value = personId.ToString();
-            fname.Text = person.fname;
-            lname.Text = person.lname;
-            phonenumber.Text = person.phonenumber;
+            // Stored HTML-encoded; the edit boxes take the text as typed.
+            fname.Text = HttpUtility.HtmlDecode(person.fname);
+            lname.Text = HttpUtility.HtmlDecode(person.lname);
+            phonenumber.Text = HttpUtility.HtmlDecode(person.phonenumber);
         }
 
         private people GetPerson(int personId)
@@ -123,13 +125,14 @@ namespace WebRole1
                 // An empty or non-numeric hidden field gives 0, which means a new person.
                 int.TryParse(id.Value, out personId);
 
-                this.SavePerson(personId);
+                var saved = this.SavePerson(personId);
                 PeopleList.DataBind();
-                ClearForm();
+                // A refused save keeps what was typed, beside the error.
+                if (saved) ClearForm();
             }
         }
 
-        private void SavePerson(int personId)
+        private bool SavePerson(int personId)
         {
             var person = this.GetPerson(personId) ?? new people();
 
@@ -147,8 +150,13 @@ namespace WebRole1
                 else this.lbbContext.UpdateObject(person);
 
                 this.lbbContext.SaveChanges();
+                return true;
             }
-            catch (Exception ex) {}
+            catch (Exception ex)
+            {
+                error.Text = HttpUtility.HtmlEncode("The person could not be saved: " + ex.Message);
+                return false;
+            }
         }
 
         private void ClearForm()
