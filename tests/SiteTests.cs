@@ -120,7 +120,7 @@ namespace Tests
         internal static WebForm AddPerson(out string lname)
         {
             lname = "L" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            return WebForm.Open("People.aspx").Post("fname", "Ann", "lname", lname, "phonenumber", "555 & 1", "save", "Save");
+            return WebForm.Open("People.aspx").Post("fname", "Ann & Al", "lname", lname, "phonenumber", "555 & 1", "save", "Save");
         }
 
         [Fact]
@@ -185,7 +185,7 @@ namespace Tests
             string lname;
             PeoplePageTests.AddPerson(out lname);
             var page = WebForm.Open("Bets.aspx");
-            personId = Regex.Match(page.Body, "<option value=\"(\\d+)\">" + lname + ", Ann</option>").Groups[1].Value;
+            personId = Regex.Match(page.Body, "<option value=\"(\\d+)\">" + lname + ", Ann &amp; Al</option>").Groups[1].Value;
             return page;
         }
 

@@ -33,7 +33,8 @@ namespace WebRole1
             {
                 foreach (people p in lbbContext.people)
                 {
-                    _person.Items.Add(new ListItem(p.lname + ", " + p.fname, p.ID.ToString()));
+                    // Names are stored HTML-encoded, and the list encodes its items' text itself.
+                    _person.Items.Add(new ListItem(HttpUtility.HtmlDecode(p.lname + ", " + p.fname), p.ID.ToString()));
                 }
             }
         }
