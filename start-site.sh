@@ -1,10 +1,10 @@
 #!/usr/bin/env bash
 # Builds the site and starts it on http://127.0.0.1:8080/: the stand-in table and data services
-# (stubs/StandInServer), Mono's FastCGI server on the web root 002_WebRole1/src, and nginx in front.
+# (stubs/StandInServer), Mono's FastCGI server on the web root WebRole1/src, and nginx in front.
 # Ctrl-C or TERM stops all three. --no-build starts what was built before.
 set -e
 root=$(cd "$(dirname "$0")" && pwd)
-web="$root/002_WebRole1/src"
+web="$root/WebRole1/src"
 [ "$1" = --no-build ] || dotnet build "$root/WebRole1.slnx"
 
 run=$(mktemp -d)
