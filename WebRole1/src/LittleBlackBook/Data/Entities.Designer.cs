@@ -115,13 +115,13 @@ namespace WebRole1.LittleBlackBook.Data {
                 return this._fname;
             }
             set {
-                this.Onfname(value);
+                this.OnfnameChanging(value);
                 this._fname = value;
                 this.OnfnameChanged();
             }
         }
         private string _fname;
-        partial void Onfname(string value);
+        partial void OnfnameChanging(string value);
         partial void OnfnameChanged();
         /// <summary>
         /// There are no comments for Property lname in the schema.
@@ -131,13 +131,13 @@ namespace WebRole1.LittleBlackBook.Data {
                 return this._lname;
             }
             set {
-                this.Onlname(value);
+                this.OnlnameChanging(value);
                 this._lname = value;
                 this.OnlnameChanged();
             }
         }
         private string _lname;
-        partial void Onlname(string value);
+        partial void OnlnameChanging(string value);
         partial void OnlnameChanged();
         /// <summary>
         /// There are no comments for Property phonenumber in the schema.
@@ -147,13 +147,13 @@ namespace WebRole1.LittleBlackBook.Data {
                 return this._phonenumber;
             }
             set {
-                this.Onphonenumber(value);
+                this.OnphonenumberChanging(value);
                 this._phonenumber = value;
                 this.OnphonenumberChanged();
             }
         }
         private string _phonenumber;
-        partial void Onphonenumber(string value);
+        partial void OnphonenumberChanging(string value);
         partial void OnphonenumberChanged();
     }
     /// <summary>
