@@ -48,7 +48,7 @@ namespace Clients
         private DateTime _dateOpened;
         private DateTime _dateClosed;
         private string _dnsProvider;
-        private DateTime _certExpiredate;
+        private DateTime _certExpireDate;
         private string _certProvider;
         private string _hostSystem;
         private string _sellerAccountID;
@@ -300,11 +300,11 @@ namespace Clients
         {
             get
             {
-                return _certExpiredate;
+                return _certExpireDate;
             }
             set
             {
-                _certExpiredate = value;
+                _certExpireDate = value;
             }
         }
 
