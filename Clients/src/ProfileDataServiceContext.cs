@@ -6,7 +6,7 @@ namespace Clients
 {
     // This is the basic data layer for the sessions.
     public class ProfileDataServiceContext : TableServiceContext, IAzureSettings
-    { //The _projectDataServiceContext is a ProfileDataServiceContext, which in turn extends the TableServiceContext:
+    { //The _profileDataServiceContext is a ProfileDataServiceContext, which in turn extends the TableServiceContext:
         /// <summary>
         /// The address is the account's table endpoint; credentials come from the same account.
         /// </summary>

@@ -16,7 +16,7 @@ namespace Clients
         // that is inherited by the ProfileDataModel.
 
         //Contains the session context for the associated session data source model:
-        private readonly ProfileDataServiceContext _projectDataServiceContext;
+        private readonly ProfileDataServiceContext _profileDataServiceContext;
 
 
         #region -----Primary Constructors-----
@@ -27,7 +27,7 @@ namespace Clients
             // Throws if SetAzureTableContextDefaults or InitializeTables has not stored a usable
             // setting name first.
             CloudStorageAccount storageAccount = CloudStorageAccount.FromConfigurationSetting(AzureTableInitialization.AzureTableDataConnectionString);
-            this._projectDataServiceContext = new ProfileDataServiceContext(storageAccount.TableEndpoint.ToString(), storageAccount.Credentials);
+            this._profileDataServiceContext = new ProfileDataServiceContext(storageAccount.TableEndpoint.ToString(), storageAccount.Credentials);
             // Passing true skips the existence check and saves a storage call; queries then fail
             // if the table is missing.
             if (azureTableExistsFlag == false)
@@ -41,7 +41,7 @@ namespace Clients
         public ProfileDataSource()
         { //This assumes that you have set the azure default values.
             CloudStorageAccount storageAccount = CloudStorageAccount.FromConfigurationSetting(AzureTableInitialization.AzureTableDataConnectionString);
-            this._projectDataServiceContext = new ProfileDataServiceContext(storageAccount.TableEndpoint.ToString(), storageAccount.Credentials);
+            this._profileDataServiceContext = new ProfileDataServiceContext(storageAccount.TableEndpoint.ToString(), storageAccount.Credentials);
             CloudTableClient tableStorage = storageAccount.CreateCloudTableClient();
             tableStorage.CreateTableIfNotExist(AzureTableInitialization.ProfileTableName);
         }
@@ -55,13 +55,13 @@ namespace Clients
         /// </summary>
         public void Create(ProfileDataModel newItem)
         {
-            this._projectDataServiceContext.AddObject(AzureTableInitialization.ProfileTableName, newItem);
-            this._projectDataServiceContext.SaveChanges();
+            this._profileDataServiceContext.AddObject(AzureTableInitialization.ProfileTableName, newItem);
+            this._profileDataServiceContext.SaveChanges();
         }
 
         public IEnumerable<ProfileDataModel> Read()
         {
-            var query = from c in _projectDataServiceContext.ProfileTable
+            var query = from c in _profileDataServiceContext.ProfileTable
                         select c;
             // AsTableServiceQuery makes Execute follow continuation tokens, so more than one page
             // of results is returned.
@@ -72,7 +72,7 @@ namespace Clients
 
         public IEnumerable<ProfileDataModel> Read(string partitionKey)
         { //Query with one key to specify which partition to search. Useful if there are many records.
-            var query = from c in _projectDataServiceContext.ProfileTable
+            var query = from c in _profileDataServiceContext.ProfileTable
                         where c.PartitionKey == partitionKey
                         select c;
             var data = query.AsTableServiceQuery<ProfileDataModel>();
@@ -83,7 +83,7 @@ namespace Clients
         public ProfileDataModel Read(string partitionKey, string rowKey)
         {
             // A point lookup on both keys; a missing record gives null because of FirstOrDefault.
-            ProfileDataModel result = (from c in _projectDataServiceContext.ProfileTable
+            ProfileDataModel result = (from c in _profileDataServiceContext.ProfileTable
                                         where c.PartitionKey == partitionKey && c.RowKey == rowKey
                                         select c).FirstOrDefault();
             return result;
@@ -93,19 +93,19 @@ namespace Clients
         {
             // The "*" ETag overwrites whatever version is stored, so a concurrent change is lost
             // without an error.
-            this._projectDataServiceContext.AttachTo(AzureTableInitialization.ProfileTableName, itemToUpdate, "*");
+            this._profileDataServiceContext.AttachTo(AzureTableInitialization.ProfileTableName, itemToUpdate, "*");
             // The item must not already be tracked by this context, or AttachTo throws.
-            this._projectDataServiceContext.UpdateObject(itemToUpdate);
-            this._projectDataServiceContext.SaveChanges(); //makes a round trip
+            this._profileDataServiceContext.UpdateObject(itemToUpdate);
+            this._profileDataServiceContext.SaveChanges(); //makes a round trip
         }
 
         public void Delete(ProfileDataModel itemToDelete)
         {
             // "*" deletes regardless of stored version; a record that does not exist makes
             // SaveChanges throw.
-            this._projectDataServiceContext.AttachTo(AzureTableInitialization.ProfileTableName, itemToDelete, "*");
-            this._projectDataServiceContext.DeleteObject(itemToDelete);
-            this._projectDataServiceContext.SaveChanges(); //makes a round trip
+            this._profileDataServiceContext.AttachTo(AzureTableInitialization.ProfileTableName, itemToDelete, "*");
+            this._profileDataServiceContext.DeleteObject(itemToDelete);
+            this._profileDataServiceContext.SaveChanges(); //makes a round trip
         }
 
         #endregion
