@@ -127,8 +127,7 @@ namespace Clients
             CloudStorageAccount storageAccount = CloudStorageAccount.FromConfigurationSetting(AzureTableDataConnectionString);
             CloudTableClient tableStorage = storageAccount.CreateCloudTableClient();
             // False when the table did not exist.
-            bool flag = tableStorage.DeleteTableIfExist(azureTableName);
-            return flag;
+            return tableStorage.DeleteTableIfExist(azureTableName);
         }
 
         /// <summary>
